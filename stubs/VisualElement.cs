@@ -78,7 +78,7 @@ namespace UnityEngine.UIElements {
     }
 
     /// <summary>
-    /// Makes the element a UXML tag names, as the UXML loader would.
+    /// Makes the element that a UXML tag of its type stands for, as the UXML loader would.
     /// </summary>
     public class UxmlFactory<T> where T : VisualElement, new() {
         public T Create() {
