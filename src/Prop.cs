@@ -9,8 +9,6 @@ public unsafe struct Prop {
     /// </summary>
     public uint upgradeBits;
 
-    public int nodeCount;
-
     public Node* nodes;
 
     public PropData data;

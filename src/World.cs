@@ -33,9 +33,8 @@ public unsafe class World {
         var prop = (Prop*)NativeMemory.AllocZeroed((nuint)sizeof(Prop));
         prop->prototypeId = prototypeId;
         prop->data.slotCrafter.recipeIndex = -1;
-        prop->nodeCount = prototype.nodes.Count;
-        prop->nodes = (Node*)NativeMemory.AllocZeroed((nuint)prop->nodeCount, (nuint)sizeof(Node));
-        for (int i = 0; i < prop->nodeCount; i++) {
+        prop->nodes = (Node*)NativeMemory.AllocZeroed((nuint)prototype.nodes.Count, (nuint)sizeof(Node));
+        for (int i = 0; i < prototype.nodes.Count; i++) {
             List<ConnectionPointPrototype> connections = prototype.nodes[i].connections;
             Node* node = prop->nodes + i;
             node->connectionPointCount = connections.Count;
