@@ -27,8 +27,6 @@ public class ConnectionPointStatusElement : VisualElement {
     }
 
     public void SetCorrectness(bool correct) {
-        RemoveFromClassList("status-correct");
-        RemoveFromClassList("status-incorrect");
-        AddToClassList(correct ? "status-correct" : "status-incorrect");
+        StatusElement.MarkCorrectness(this, correct);
     }
 }

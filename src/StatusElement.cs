@@ -20,8 +20,15 @@ public class StatusElement : VisualElement {
     }
 
     public void SetCorrectness(bool correct) {
-        RemoveFromClassList("status-correct");
-        RemoveFromClassList("status-incorrect");
-        AddToClassList(correct ? "status-correct" : "status-incorrect");
+        MarkCorrectness(this, correct);
+    }
+
+    /// <summary>
+    /// Shared with ConnectionPointStatusElement, so both rows mark correctness with the same classes.
+    /// </summary>
+    public static void MarkCorrectness(VisualElement element, bool correct) {
+        element.RemoveFromClassList("status-correct");
+        element.RemoveFromClassList("status-incorrect");
+        element.AddToClassList(correct ? "status-correct" : "status-incorrect");
     }
 }
