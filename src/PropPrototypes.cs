@@ -71,7 +71,7 @@ public static class PropPrototypes {
                     connections = {
                         new ConnectionPointPrototype { staticItemType = FluidPrototypeId.water, connectionType = ConnectionPointType.Input },
                         new ConnectionPointPrototype { staticItemType = FluidPrototypeId.water, connectionType = ConnectionPointType.Input },
-                        new ConnectionPointPrototype { staticItemType = FluidPrototypeId.water, connectionType = ConnectionPointType.None },
+                        new ConnectionPointPrototype { staticItemType = FluidPrototypeId.water, connectionType = ConnectionPointType.Output },
                     },
                 },
                 new NodePrototype {

@@ -101,8 +101,8 @@ public class WorkshopTooltip : TooltipElement
         foreach (var cp in connections) {
             if (cp.staticItemType == FluidPrototypeId.none)
                 continue;
-            // Only Input and None points are counted; None is labelled "Output" below.
-            if (cp.connectionType != ConnectionPointType.Input && cp.connectionType != ConnectionPointType.None)
+            // Only Input and Output points are counted.
+            if (cp.connectionType != ConnectionPointType.Input && cp.connectionType != ConnectionPointType.Output)
                 continue;
             var key = (cp.staticItemType, cp.connectionType);
             if (!counts.ContainsKey(key)) {

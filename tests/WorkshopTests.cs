@@ -53,8 +53,8 @@ public class WorkshopTooltipTests : WorldTest {
             new ConnectionPointPrototype { staticItemType = FluidPrototypeId.nutrient, connectionType = ConnectionPointType.None },
             new ConnectionPointPrototype { staticItemType = FluidPrototypeId.water, connectionType = ConnectionPointType.Input },
         };
-        Assert.EndsWith("|2x water (Input)|nutrient (Output)", Text(WorkshopTooltip.Create(PropPrototypeId.farm, connections)));
-        Assert.False(HasRule(WorkshopTooltip.Create(PropPrototypeId.farm, connections.GetRange(1, 2))));
+        Assert.EndsWith("|2x water (Input)|water (Output)", Text(WorkshopTooltip.Create(PropPrototypeId.farm, connections)));
+        Assert.False(HasRule(WorkshopTooltip.Create(PropPrototypeId.farm, connections.GetRange(2, 2))));
         Assert.False(HasRule(WorkshopTooltip.Create(PropPrototypeId.crate)));
     }
 }
