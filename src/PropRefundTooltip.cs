@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine.UIElements;
 
 /// <summary>
@@ -27,7 +28,7 @@ public class PropRefundTooltip : TooltipElement {
     /// a heading and no rows.
     /// </summary>
     public static PropRefundTooltip CreateForPart(string partName, CollectablePartData data) {
-        var items = new System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>>();
+        var items = new List<(InventoryItemPrototypeId, int)>();
         if (data.obtainedItem != default(InventoryItemPrototypeId)) {
             items.Add((data.obtainedItem, data.obtainedAmount));
         }
@@ -49,7 +50,7 @@ public class PropRefundTooltip : TooltipElement {
     /// Rows keep the list's order and are not merged, so the same item appearing twice (say, as
     /// craft cost and as an upgrade) shows as two rows.
     /// </summary>
-    private static PropRefundTooltip Build(string name, string subtitle, System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>> items) {
+    private static PropRefundTooltip Build(string name, string subtitle, List<(InventoryItemPrototypeId, int)> items) {
         var tooltip = new PropRefundTooltip();
         tooltip.AddToClassList("refund-info");
 
@@ -78,9 +79,9 @@ public class PropRefundTooltip : TooltipElement {
         return tooltip;
     }
 
-    private static unsafe System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>> GetPropRefundItems(PropHandle propHandle) {
+    private static unsafe List<(InventoryItemPrototypeId, int)> GetPropRefundItems(PropHandle propHandle) {
         PropPrototype prototype = PropPrototypes.instance[propHandle.p->prototypeId];
-        var items = new System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>>();
+        var items = new List<(InventoryItemPrototypeId, int)>();
         // Zero-cost props get no cost row; craftCostItemId is not read in that case.
         if (prototype.craftCost > 0) {
             items.Add((prototype.craftCostItemId, prototype.craftCost));
@@ -95,8 +96,8 @@ public class PropRefundTooltip : TooltipElement {
         return items;
     }
 
-    private static unsafe System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>> GetCollectableItems(PropHandle propHandle) {
-        var items = new System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>>();
+    private static unsafe List<(InventoryItemPrototypeId, int)> GetCollectableItems(PropHandle propHandle) {
+        var items = new List<(InventoryItemPrototypeId, int)>();
         InventoryItemPrototypeId givenItem = propHandle.p->data.collectable.givenItem;
         if (givenItem != default(InventoryItemPrototypeId)) {
             items.Add((givenItem, propHandle.p->data.collectable.amount));
@@ -104,8 +105,8 @@ public class PropRefundTooltip : TooltipElement {
         return items;
     }
 
-    private static unsafe System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>> GetSlotCrafterItems(PropHandle propHandle) {
-        var items = new System.Collections.Generic.List<System.ValueTuple<InventoryItemPrototypeId, int>>();
+    private static unsafe List<(InventoryItemPrototypeId, int)> GetSlotCrafterItems(PropHandle propHandle) {
+        var items = new List<(InventoryItemPrototypeId, int)>();
         // With no current recipe the slot bits cannot be priced, so nothing is listed.
         SlotCrafterRecipe recipe = SlotCrafterBehavior.GetCurrentRecipe(propHandle);
         if (recipe == null) {
