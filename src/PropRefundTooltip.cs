@@ -29,7 +29,7 @@ public class PropRefundTooltip : TooltipElement {
     /// </summary>
     public static PropRefundTooltip CreateForPart(string partName, CollectablePartData data) {
         var items = new List<(InventoryItemPrototypeId, int)>();
-        if (data.obtainedItem != default(InventoryItemPrototypeId)) {
+        if (data.obtainedItem != InventoryItemPrototypeId.none) {
             items.Add((data.obtainedItem, data.obtainedAmount));
         }
         return Build(partName, "PART", items);
@@ -89,7 +89,7 @@ public class PropRefundTooltip : TooltipElement {
         foreach (UpgradeSlotPrototype slot in prototype.upgradeSlots) {
             // Skips slots with no item type as well as slots not upgraded, so a set upgrade bit on
             // an itemless slot adds nothing.
-            if (slot.itemType != default(InventoryItemPrototypeId) && propHandle.p->getUpgraded(slot.group)) {
+            if (slot.itemType != InventoryItemPrototypeId.none && propHandle.p->getUpgraded(slot.group)) {
                 items.Add((slot.itemType, slot.itemQuantity));
             }
         }
@@ -99,7 +99,7 @@ public class PropRefundTooltip : TooltipElement {
     private static unsafe List<(InventoryItemPrototypeId, int)> GetCollectableItems(PropHandle propHandle) {
         var items = new List<(InventoryItemPrototypeId, int)>();
         InventoryItemPrototypeId givenItem = propHandle.p->data.collectable.givenItem;
-        if (givenItem != default(InventoryItemPrototypeId)) {
+        if (givenItem != InventoryItemPrototypeId.none) {
             items.Add((givenItem, propHandle.p->data.collectable.amount));
         }
         return items;
@@ -124,11 +124,11 @@ public class PropRefundTooltip : TooltipElement {
                 outputCount++;
             }
         }
-        if (inputCount > 0 && recipe.inputId != default(InventoryItemPrototypeId)) {
+        if (inputCount > 0 && recipe.inputId != InventoryItemPrototypeId.none) {
             // Example: 3 input slots set and an input amount of 2 gives one row of 6.
             items.Add((recipe.inputId, inputCount * recipe.inputAmount));
         }
-        if (outputCount > 0 && recipe.outputId != default(InventoryItemPrototypeId)) {
+        if (outputCount > 0 && recipe.outputId != InventoryItemPrototypeId.none) {
             items.Add((recipe.outputId, outputCount * recipe.outputAmount));
         }
         return items;

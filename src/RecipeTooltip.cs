@@ -33,13 +33,13 @@ public class RecipeTooltip : TooltipElement {
 
         // Recipes with no input item get no cost row; the output, by contrast, is always looked
         // up.
-        if (recipe.inputId != default(InventoryItemPrototypeId)) {
+        if (recipe.inputId != InventoryItemPrototypeId.none) {
             InventoryItemPrototype input = InventoryItemPrototypes.instance[recipe.inputId];
             tooltip.AddStatRow("Cost:", string.Format("{0} x{1}", input.name, recipe.inputAmount));
         }
         // The fluid row shows the raw enum name and only appears when a fluid other than the
         // default is set.
-        if (recipe.requiredFluid != default) {
+        if (recipe.requiredFluid != FluidPrototypeId.none) {
             tooltip.AddStatRow("Fluid:", recipe.requiredFluid.ToString());
         }
         // craftTime is in frames at 60 per second; 90 frames gives 1.5 s, printed as "2s" because

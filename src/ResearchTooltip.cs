@@ -53,7 +53,7 @@ public class ResearchTooltip : TooltipElement {
         // Upgrade slot 0 is taken as the substrate, so the prop must have at least one upgrade
         // slot; UpdateState reads upgrade group 0 for the same need.
         InventoryItemPrototypeId substrate = prototype.upgradeSlots[0].itemType;
-        string substrateName = substrate != default(InventoryItemPrototypeId) ? InventoryItemPrototypes.instance[substrate].name : substrate.ToString();
+        string substrateName = substrate != InventoryItemPrototypeId.none ? InventoryItemPrototypes.instance[substrate].name : substrate.ToString();
         tooltip._substrateStatus = new StatusElement { name = "substrateNeed" };
         tooltip._substrateStatus.title = substrateName;
         tooltip._substrateStatus.status = "Missing";
@@ -66,7 +66,7 @@ public class ResearchTooltip : TooltipElement {
         // finds each status element by its position among the matches.
         for (int i = 0; i < node->connectionPointCount; i++) {
             ConnectionPoint* point = PiperMain.p.game.world.get(node->getConnectionPoint(i));
-            if (point->connectionType == ConnectionPointType.Input && point->staticItemType != default) {
+            if (point->connectionType == ConnectionPointType.Input && point->staticItemType != FluidPrototypeId.none) {
                 var inputStatus = new ConnectionPointStatusElement();
                 inputStatus.AddToClassList("tooltip-input-item");
                 inputStatus.direction = point->connectionType.ToString();
@@ -143,7 +143,7 @@ public class ResearchTooltip : TooltipElement {
         int inputIndex = 0;
         for (int i = 0; i < node->connectionPointCount; i++) {
             ConnectionPoint* point = PiperMain.p.game.world.get(node->getConnectionPoint(i));
-            if (point->connectionType == ConnectionPointType.Input && point->staticItemType != default) {
+            if (point->connectionType == ConnectionPointType.Input && point->staticItemType != FluidPrototypeId.none) {
                 bool connected = point->connectedTo != null;
                 // A connection only counts if the linked point currently carries this input's
                 // fixed item type; otherwise it reads Wrong Fluid.
