@@ -56,7 +56,4 @@ public class RecipeTooltip : TooltipElement {
         row.Add(new Label(value) { name = "stat-value" });
         Add(row);
     }
-
-    public RecipeTooltip() {
-    }
 }

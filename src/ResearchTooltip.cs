@@ -154,7 +154,4 @@ public class ResearchTooltip : TooltipElement {
             }
         }
     }
-
-    public ResearchTooltip() {
-    }
 }

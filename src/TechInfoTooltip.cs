@@ -83,7 +83,4 @@ public class TechInfoTooltip : TooltipElement {
         AddToClassList(researched ? "tech-info-researched" : "tech-info-not-researched");
         _statusPill.text = researched ? "Researched" : "Not Researched";
     }
-
-    public TechInfoTooltip() {
-    }
 }
